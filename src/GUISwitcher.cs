@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class GUISwitcher : MonoBehaviour {
+	public GameObject guiContainer;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Shows the in-game GUI only while the menu state is IN_GAME, checked every frame.
+		if(NGameMenu.Instance.State != GameState.IN_GAME){
+			guiContainer.SetActive(false);
+		}else{
+			guiContainer.SetActive(true);
+		}
+	}
+}
