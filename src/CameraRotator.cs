@@ -26,24 +26,24 @@ public class CameraRotator : MonoBehaviour {
 		case 1:// rotate left
 			transform.Rotate(rotVector, - Speed * Time.deltaTime);
 			// Euler angles wrap to 0..360, so a left tilt of Angle shows as below 360 - Angle.
-			if(transform.rotation.eulerAngles.x < 360 - Angle)
+			if(transform.rotation.eulerAngles.z < 360 - Angle)
 			{
 				mode = 2;
 			}
 			break;
 		case 2:// rotate right
 			transform.Rotate (rotVector, Speed * Time.deltaTime);
-			if(transform.rotation.eulerAngles.x < 180f)
+			if(transform.rotation.eulerAngles.z < 180f)
 			{
-				if(transform.rotation.eulerAngles.x > Angle)
+				if(transform.rotation.eulerAngles.z > Angle)
 				{
 					mode = 3;
 				}
 			}
 			break;
 		case 3:
-			if(	transform.rotation.eulerAngles.x > 0){
-				if(transform.rotation.eulerAngles.x < 180f)
+			if(	transform.rotation.eulerAngles.z > 0){
+				if(transform.rotation.eulerAngles.z < 180f)
 				{
 				transform.Rotate (rotVector, -Speed * Time.deltaTime);
 				}

@@ -9,8 +9,8 @@ public class GUISwitcher : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Shows the in-game GUI only while the menu state is IN_GAME, checked every frame.
-		if(NGameMenu.Instance.State != GameState.IN_GAME){
+		// Shows the in-game GUI only while the menu state is Game, checked every frame.
+		if(NGameMenu.Instance.State != NGameMenu.StateType.Game){
 			guiContainer.SetActive(false);
 		}else{
 			guiContainer.SetActive(true);

@@ -1,0 +1,7 @@
+namespace CustomCode
+{
+	/// <summary>
+	/// The handler of CustomResourcesManager's events.
+	/// </summary>
+	public delegate void EmptyEventHandler();
+}
