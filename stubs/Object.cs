@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name = "";
+		public virtual string name { get; set; }
 		internal bool destroyed;
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
@@ -107,6 +107,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		internal bool started;
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
