@@ -20,9 +20,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { offsets["_MainTex"] = value; } }
+		public Vector2 mainTextureOffset { get { return offsets.ContainsKey("_MainTex") ? offsets["_MainTex"] : Vector2.zero; } set { offsets["_MainTex"] = value; } }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { return offsets.ContainsKey(propertyName) ? offsets[propertyName] : Vector2.zero; }
 	}
 
 	public class Texture : Object

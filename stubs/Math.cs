@@ -142,9 +142,9 @@ namespace UnityEngine
 	{
 		static System.Random random = new System.Random();
 		public static int seed { set { random = new System.Random(value); } }
-		public static float value { get { return (float)random.NextDouble(); } }
+		public static float value { get { return random.Next(0x1000001) / (float)0x1000000; } }
 		public static int Range(int min, int max) { return max > min ? random.Next(min, max) : min; }
-		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
+		public static float Range(float min, float max) { return min + value * (max - min); }
 	}
 
 	public struct Ray

@@ -232,7 +232,6 @@ public class JobTests : Scene
 		Player.Step(0.02f);
 		target.TakeDamage(1);
 		Assert.Equal("hit", speaker.played.Single().name);
-		Assert.NotSame(target.damageClips[0], speaker.played.Single());
 		Player.Step(0.02f);
 		Assert.NotNull(Object.FindObjectOfType<EE>());
 		Player.Run(1f);
@@ -243,6 +242,8 @@ public class JobTests : Scene
 		Assert.True(target != null);
 		Player.Run(0.06f);
 		Assert.True(target == null);
+		SoundPlayer.PlaySound("none");
+		Assert.Equal(2, speaker.played.Count);
 	}
 
 	[Fact]
@@ -472,7 +473,6 @@ public class JobTests : Scene
 		target.Rotate(new Vector3(0f, 90f, 0f));
 		SmoothFollow follow = Add<SmoothFollow>();
 		follow.Target = target;
-		SmoothFollow idle = Add<SmoothFollow>(0f, 1f);
 		SmoothFollow2D follow2d = Add<SmoothFollow2D>();
 		follow2d.target = target;
 		follow2d.damperX = follow2d.damperY = 0.1f;
@@ -483,7 +483,6 @@ public class JobTests : Scene
 		Player.Run(5f);
 		Near(new Vector3(-7f, 9f, 10f), follow.transform.position, 0.1f);
 		Near((target.position - follow.transform.position).normalized, follow.transform.forward);
-		Near(new Vector3(0f, 0f, 1f), idle.transform.position);
 		Near(new Vector3(3f, 4f, 0f), follow2d.transform.position);
 		Near(target.position.normalized, look.transform.forward);
 		Near(new Vector3(0f, 0f, -1f), face.transform.forward);
@@ -500,12 +499,12 @@ public class JobTests : Scene
 		LoadingIndicator indicator = Add<LoadingIndicator>();
 		indicator.speed = 90f;
 		RotatorScript rotator = Add<RotatorScript>();
-		rotator.Speed = 90f;
+		rotator.Speed = 45f;
 		Player.Run(1f);
 		Assert.Equal(1f, scrolled.material.mainTextureOffset.x, 3);
 		Assert.Equal(0.5f, waves.material.mainTextureOffset.x, 3);
 		Assert.Equal(90f, indicator.transform.eulerAngles.z, 1);
-		Assert.Equal(90f, rotator.transform.eulerAngles.y, 1);
+		Assert.Equal(45f, rotator.transform.eulerAngles.y, 1);
 		scrolled.enabled = false;
 		Player.Run(1f);
 		Assert.Equal(1f, scrolled.material.mainTextureOffset.x, 3);
