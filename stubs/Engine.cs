@@ -1,6 +1,6 @@
 // Stand-in of the Unity 4 engine, not the engine: nothing is drawn, heard, animated or simulated.
 // Renderers, materials, lights, particle systems, meshes, animators, animations and audio sources
-// record what the scripts set, so that a run can read it. Also Resources, Screen, Application, Time,
+// record what the scripts set, so that a run can read it; a copy starts with nothing recorded. Also Resources, Screen, Application, Time,
 // Debug and the attributes and enums that src/ names.
 using System;
 using System.Collections.Generic;
@@ -47,7 +47,7 @@ namespace UnityEngine
 		public bool enableEmission = true;
 		public bool isPlaying;
 		public float startSize = 1f, startSpeed = 5f, startLifetime = 5f;
-		List<CollisionEvent> collisions = new List<CollisionEvent>();
+		[NonSerialized] List<CollisionEvent> collisions = new List<CollisionEvent>();
 
 		public struct CollisionEvent
 		{
@@ -105,8 +105,8 @@ namespace UnityEngine
 
 	public class Animator : Component
 	{
-		public Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public List<string> triggers = new List<string>();
+		[NonSerialized] public Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		[NonSerialized] public List<string> triggers = new List<string>();
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public void SetTrigger(string name) { triggers.Add(name); }
 	}
@@ -114,7 +114,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		public List<string> played = new List<string>();
+		[NonSerialized] public List<string> played = new List<string>();
 		public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState { length = clip.length }; }
 		public void Play(string animation) { played.Add(animation); }
 		public AnimationState this[string name] { get { return states[name]; } }
@@ -137,7 +137,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public List<AudioClip> played = new List<AudioClip>();
+		[NonSerialized] public List<AudioClip> played = new List<AudioClip>();
 		public void Play() { played.Add(clip); }
 
 		public void PlayOneShot(AudioClip clip)

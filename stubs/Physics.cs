@@ -39,7 +39,10 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public float mass = 1f;
 
-		public void AddForce(Vector3 force, ForceMode mode) { velocity += force / mass * (mode == ForceMode.Impulse ? 1f : Time.deltaTime); }
+		/// <summary>
+		/// An impulse, the only mode that src/ uses.
+		/// </summary>
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += force / mass; }
 
 		/// <summary>
 		/// Pushes away from the centre, lowered by upwardsModifier, falling to 0 at the radius.
@@ -54,7 +57,6 @@ namespace UnityEngine
 
 	public enum ForceMode
 	{
-		Force = 0,
 		Impulse = 1
 	}
 

@@ -259,7 +259,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Copies an object with its children and components; references into the copied hierarchy
-		/// point at the copy.
+		/// point at the copy, and [NonSerialized] fields start as in a new component.
 		/// </summary>
 		internal static GameObject Copy(GameObject original)
 		{
@@ -267,13 +267,16 @@ namespace UnityEngine
 			GameObject copy = Copy(original, null, map);
 			foreach (Component c in map.Values.OfType<Component>().Where(c => !(c is Transform)))
 			{
+				object fresh = Activator.CreateInstance(c.GetType(), true);
 				for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				{
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 					{
 						object value = f.GetValue(c);
 						Array array = value as Array;
-						if (value is Object && map.ContainsKey((Object)value))
+						if (f.IsNotSerialized)
+							f.SetValue(c, f.GetValue(fresh));
+						else if (value is Object && map.ContainsKey((Object)value))
 							f.SetValue(c, map[(Object)value]);
 						else if (array != null && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()))
 						{
