@@ -479,7 +479,7 @@ public class JobTests : Scene
 		LookAtTarget look = Add<LookAtTarget>();
 		look.target = target;
 		Add<Camera>(0f, -5f, "MainCamera");
-		LooKATCamera face = Add<LooKATCamera>();
+		LookAtCamera face = Add<LookAtCamera>();
 		Player.Run(5f);
 		Near(new Vector3(-7f, 9f, 10f), follow.transform.position, 0.1f);
 		Near((target.position - follow.transform.position).normalized, follow.transform.forward);
@@ -515,7 +515,7 @@ public class JobTests : Scene
 	{
 		LifetimeDestroyer lifetime = Add<LifetimeDestroyer>();
 		lifetime.LifeTime = 0.5f;
-		DestROYByTime timed = Add<DestROYByTime>();
+		DestroyByTime timed = Add<DestroyByTime>();
 		timed.liveTime = 0.5f;
 		Time.timeScale = 0.5f;
 		Player.Run(0.9f);

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Removes its object liveTime seconds after Start.
 /// </summary>
-public class DestROYByTime : MonoBehaviour {
+public class DestroyByTime : MonoBehaviour {
 
 	public float liveTime = 3f;
 

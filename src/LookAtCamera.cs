@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Turns this object toward the main camera every frame; Camera.main must exist at Start.
 /// </summary>
-public class LooKATCamera : MonoBehaviour {
+public class LookAtCamera : MonoBehaviour {
 
 	private Transform camera;
 
