@@ -14,8 +14,7 @@ public class AppSettings  {
 
 	static AppSettings()
 	{
-		string SAppSettings = "AppSettings";
-		TextAsset tAssetSettings = Resources.Load(SAppSettings) as TextAsset;
+		TextAsset tAssetSettings = Resources.Load("AppSettings") as TextAsset;
 
 		XMLParser parser = new XMLParser();
 		XMLNode xmlConfig = parser.Parse(tAssetSettings.text);

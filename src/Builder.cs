@@ -68,7 +68,7 @@ public class Builder : MonoBehaviour {
 			{
 				GameObject effects = Instantiate(particles, cell.transform.position, particles.transform.rotation) as GameObject;
 				Destroy(effects, 1);
-				GameObject c = Instantiate(selectedBuilding, cell.transform.position, selectedBuilding.transform.rotation) as GameObject;
+				Instantiate(selectedBuilding, cell.transform.position, selectedBuilding.transform.rotation);
 				money -= cost;
 				selectedBuilding = null;
 				fills[buildingID].fillAmount = 1;

@@ -22,7 +22,7 @@ public class Cell : MonoBehaviour {
 			// while the menu is in the Game state.
 			if(PVZ.Instance.isMenu)
 			{
-				GameObject particles = Instantiate(lightingParticles, transform.position, transform.rotation) as GameObject;
+				Instantiate(lightingParticles, transform.position, transform.rotation);
 			}else
 			if(NGameMenu.Instance.State == NGameMenu.StateType.Game)
 			{

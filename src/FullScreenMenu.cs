@@ -11,8 +11,8 @@ public class FullScreenMenu : MonoBehaviour {
 		if(fullScreenTex.mainTexture!=null){
 			// The texture's width-to-height ratio; the comparison below sizes by width when the
 			// texture is narrower than the screen, otherwise by height.
-			fullScreenTex.aspectRatio = (float)(1.0f * fullScreenTex.mainTexture.width/fullScreenTex.mainTexture.height);
-			if((float)(1.0f * fullScreenTex.mainTexture.width/fullScreenTex.mainTexture.height) < (float)(1.0f * Screen.width/Screen.height))
+			fullScreenTex.aspectRatio = 1.0f * fullScreenTex.mainTexture.width/fullScreenTex.mainTexture.height;
+			if(1.0f * fullScreenTex.mainTexture.width/fullScreenTex.mainTexture.height < 1.0f * Screen.width/Screen.height)
 			{
 				fullScreenTex.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnWidth;
 				
@@ -34,7 +34,6 @@ public class FullScreenMenu : MonoBehaviour {
 	
 	public void OnMenuButton_Click()
 	{
-		int index = 0;
 		foreach (GameObject item in controls) {
 			item.SetActive(false);
 		}

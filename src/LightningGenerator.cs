@@ -23,7 +23,7 @@ public class LightningGenerator : MonoBehaviour {
 			// destroyed here and stays until collected.
 			Vector3 pos = new Vector3(transform.position.x + Random.Range(-spread, spread), transform.position.y, transform.position.z + Random.Range(-spread, spread));
 			GameObject particles = Instantiate(lightingParticles, pos, transform.rotation) as GameObject;
-			GameObject e = Instantiate(energy, pos, transform.rotation) as GameObject;
+			Instantiate(energy, pos, transform.rotation);
 			SoundPlayer.Instance.Play(lSound);
 			Destroy(particles, 1);
 		}

@@ -20,7 +20,7 @@ public class Spawner : MonoBehaviour {
 	/// Places a copy of the given prefab at this spawner's position and rotation.
 	/// </summary>
 	public void Spawn(GameObject bot){
-		GameObject spawn = (GameObject)Instantiate(bot, transform.position, transform.rotation);
+		Instantiate(bot, transform.position, transform.rotation);
 
 	}
 
