@@ -20,7 +20,7 @@ public class CameraRotator : MonoBehaviour {
 	void Update () {
 		if(!enable)
 			return;
-		Vector3 rotVector = new Vector3(0f, 0f, 1f);
+		Vector3 rotVector = Vector3.forward;
 		switch(mode)
 		{
 		case 1:// rotate left

@@ -3,7 +3,7 @@ using UnityEngine;
 public class RotatorScript : MonoBehaviour {
 	public bool BoundsCenterMode;
 	public float Speed = 1f;
-	public Vector3 RotateVector = new Vector3(0f,1f,0f);
+	public Vector3 RotateVector = Vector3.up;
 	// Use this for initialization
 	void Start () {
 
