@@ -39,9 +39,9 @@ public class AppSettings  {
 		// Splits on ';', e.g. "English;French" gives English and French; the loop stops at a
 		// leading ';', leaving the rest as one entry.
 		while (langs.IndexOf(";") > 0) {
-			int lastIndex = langs.IndexOf(";");
-			_langs.Add(langs.Substring(0, lastIndex));
-			langs = langs.Substring(lastIndex + 1);
+			int index = langs.IndexOf(";");
+			_langs.Add(langs.Substring(0, index));
+			langs = langs.Substring(index + 1);
 		}
 
 		if (langs.Length > 0) {

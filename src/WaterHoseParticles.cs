@@ -36,8 +36,8 @@ public class WaterHoseParticles : MonoBehaviour {
 			if (colliderinstance.attachedRigidbody != null)
 			{
 				// Pushes along the particle's velocity at impact, scaled by force.
-				Vector3 position = collisionEvents[i].velocity;
-				colliderinstance.attachedRigidbody.AddForce(position * force, ForceMode.Impulse);
+				Vector3 velocity = collisionEvents[i].velocity;
+				colliderinstance.attachedRigidbody.AddForce(velocity * force, ForceMode.Impulse);
 			}
 
 			// Sent once per collision event; objects without an Extinguish method ignore it.
