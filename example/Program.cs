@@ -1,4 +1,4 @@
-// The start: does the engine's part on the stand-in. It builds the menu level and a playable level from
+// Plays the game: does the engine's part on the stand-in. It builds the menu level and a playable level from
 // src/'s classes, as plainly as a scene holds them, then plays a round as a user would: build buttons,
 // clicks on cells and on the energy that appears. All game logic comes from src/.
 using System.Linq;

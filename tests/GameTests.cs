@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the first commit, through its own classes as a scene joins them.
+/// One test for each thing the game does, through its classes as a scene joins them.
 /// </summary>
-public class JobTests : Scene
+public class GameTests : Scene
 {
 	[Fact]
 	public void SettingsAreReadFromTheShippedResource()
